@@ -1,0 +1,8 @@
+/// <summary>
+/// Size category for anchor particles.
+/// </summary>
+public enum AnchorParticleType
+{
+	Big,
+	Small
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None turns randomness off.
+/// </summary>
+public enum RandomMode
+{
+	None,
+	Evenly,
+	PerComponent
+}

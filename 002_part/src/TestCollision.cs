@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TestCollision : MonoBehaviour
+{
+	public TestCollision() : base() {}
+
+	void OnCollisionEnter(Collision collision) {
+		if(collision.collider.gameObject.CompareTag("ragDoll")) {
+			// Logs the root's name, so every ragdoll limb reports its top-level object.
+			Debug.Log (collision.collider.transform.root.gameObject.name);
+		}
+	}
+}

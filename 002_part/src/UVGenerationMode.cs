@@ -1,0 +1,9 @@
+/// <summary>
+/// How decal UVs are produced.
+/// </summary>
+public enum UVGenerationMode
+{
+	Projective,
+	Preserve,
+	Normalized
+}
