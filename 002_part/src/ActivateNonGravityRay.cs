@@ -6,7 +6,7 @@ public class ActivateNonGravityRay : MonoBehaviour
 	public GameObject exitDoor;
 	public GameObject triggerDialogue;
 	
-	public Tutorial anchorTutorial;
+	public OverlayPicture anchorTutorial;
 	
 	public AudioClip soundPlayedOnPickup;
 	

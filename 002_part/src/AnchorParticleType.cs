@@ -1,8 +1,0 @@
-/// <summary>
-/// Size category for anchor particles.
-/// </summary>
-public enum AnchorParticleType
-{
-	Big,
-	Small
-}
