@@ -45,7 +45,7 @@ public class CameraControllerHax : MonoBehaviour{
 		cameraYaw = getAngleInRange(cameraYaw + Input.GetAxis ("Mouse X") * xSpeed * 0.02f);
 		cameraPitch = getAngleInRange(cameraPitch - Input.GetAxis ("Mouse Y") * ySpeed * 0.02f);
 		
-		if (!target.GetComponent<PlayerController>().isInRotationMode){
+		if (!target.GetComponent<PlayerControllerHax>().isInRotationMode){
 			// Outside rotation mode, pressing a movement key snaps the player's yaw to the
 			// camera's yaw on that frame.
 			if (Input.GetKeyDown("w") || Input.GetKeyDown("a") || Input.GetKeyDown("s") || Input.GetKeyDown("d")){

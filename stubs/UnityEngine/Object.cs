@@ -29,14 +29,12 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
+		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null); }
 
+		/// <summary>The clone's root takes the pose before its components awake.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object clone = EngineHost.Clone(original);
-			Transform t = clone is GameObject ? ((GameObject)clone).transform : clone is Component ? ((Component)clone).transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
+			return EngineHost.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
