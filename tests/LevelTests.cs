@@ -109,6 +109,22 @@ public class LevelTests : Scene
 	}
 
 	[Fact]
+	public void WorldOrientationTurnsAndRevertsToTheLatestTurnOrStore()
+	{
+		GameObject block = Obj("Block", new Vector3(0, 0, 5));
+		BarePlayer(Vector3.zero);
+		MainCamera(new Vector3(0, 0, -5));
+		WorldOrientation world = new WorldOrientation();
+		world.rotate(Vector3.zero, Vector3.right, 90);
+		AssertNear(new Vector3(0, -5, 0), block.transform.position);
+		AssertNear(new Vector3(0, 0, 1), world.WorldBasis.j);
+		block.transform.position = Vector3.one;
+		world.revert();
+		AssertNear(new Vector3(0, -5, 0), block.transform.position);
+		Assert.Equal(Vector3.up, world.WorldBasis.j);
+	}
+
+	[Fact]
 	public void TeethDoorOpensAtOnceAndClosesOverTimeWhenThePlayerLeaves()
 	{
 		PlayerController player = BarePlayer(Vector3.zero);
