@@ -155,7 +155,6 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	public void jump() {
 		moveDirection.y = jumpSpeed;
-		grounded = false;
 	}
 
 	/// <summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		internal virtual Object CloneMembers()
 		{

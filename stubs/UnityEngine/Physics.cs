@@ -99,7 +99,6 @@ namespace UnityEngine
 		public float height = 2;
 		public Vector3 center;
 		public Vector3 velocity { get; private set; }
-		public bool isGrounded { get; private set; }
 
 		internal override void GetBounds(out Vector3 min, out Vector3 max)
 		{
@@ -130,7 +129,6 @@ namespace UnityEngine
 				}
 			}
 			velocity = (transform.position - start) / Time.deltaTime;
-			isGrounded = (flags & CollisionFlags.Below) != 0;
 			return flags;
 		}
 	}
@@ -167,8 +165,8 @@ namespace UnityEngine
 			Dictionary<string, int> layers = new Dictionary<string, int> { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 } };
 			string file = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt");
 			if (File.Exists(file))
-				foreach (string line in File.ReadAllLines(file).Where(l => l.Trim() != ""))
-					layers[line.Trim().Substring(line.Trim().IndexOf(' ') + 1)] = int.Parse(line.Trim().Split(' ')[0]);
+				foreach (string[] entry in File.ReadAllLines(file).Select(l => l.Trim().Split(new[] { ' ' }, 2)).Where(e => e.Length == 2))
+					layers[entry[1]] = int.Parse(entry[0]);
 			int layer;
 			return layers.TryGetValue(layerName, out layer) ? layer : -1;
 		}

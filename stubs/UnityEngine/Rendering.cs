@@ -95,7 +95,6 @@ namespace UnityEngine
 		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class RenderTexture : Texture { }
@@ -105,7 +104,6 @@ namespace UnityEngine
 	public struct Particle
 	{
 		public Vector3 position;
-		public float energy;
 	}
 
 	/// <summary>Particles are not simulated: they stand where they are emitted or put.</summary>
@@ -119,7 +117,7 @@ namespace UnityEngine
 		public void Emit(int count)
 		{
 			List<Particle> more = new List<Particle>(list);
-			for (int i = 0; i < count; i++) more.Add(new Particle { position = transform.position, energy = 1 });
+			for (int i = 0; i < count; i++) more.Add(new Particle { position = transform.position });
 			list = more.ToArray();
 		}
 	}
