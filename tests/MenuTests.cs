@@ -31,6 +31,12 @@ public class MenuTests : Scene
 	public void OptionsMuteBackAndStartLoadTheTutorial()
 	{
 		Menu();
+		Input.mousePosition = new Vector3(960, 540, 0);
+		Input.Hold("mouse 0", true);
+		Run();
+		Click(760, 90);
+		Run();
+		Assert.False(Shows("Texture options"));
 		Click(760, 90);
 		Run();
 		Assert.True(Shows("Texture options"));
@@ -100,10 +106,12 @@ public class MenuTests : Scene
 	public void WebPlayerMovieShowsOnTheStartScreenOnly()
 	{
 		MainMenu menu = Menu();
+		Screen.width = 960;
+		Screen.height = 600;
 		menu.gameObject.AddComponent<PlayWebPlayerMovie>().webPlayerCutscene = new MovieTexture { name = "webMovie" };
 		Run(2);
-		Assert.True(Shows("Box webMovie"));
-		Click(760, 90);
+		Assert.True(Shows("Box webMovie at (80, 70, 640, 360)"));
+		Click(380, 50);
 		Run();
 		Assert.False(Shows("webMovie"));
 	}

@@ -38,6 +38,20 @@ public class PlayerTests : Scene
 	}
 
 	[Fact]
+	public void EnteringRotationModeAgainStopsTheFovTransitionOut()
+	{
+		PlayerController player = Player();
+		Camera.main.GetComponent<CameraController>().FoVInLength = 1;
+		Press("GravityRotate");
+		Press("GravityRotate");
+		RunFor(0.2f);
+		Press("GravityRotate");
+		RunFor(1.5f);
+		Assert.True(player.isInRotationMode);
+		Assert.Equal(90, Camera.main.fieldOfView, 3);
+	}
+
+	[Fact]
 	public void InvertedRotateKeysTurnUpTheOtherWay()
 	{
 		Player();

@@ -16,6 +16,9 @@ public class GravityObject : AnchorableObject {
 
 	void Start () {
 		initParticle();
+		if (CanOnlyBeEnabledByTrigger && !hasBeenTriggered) {
+			freezeBody();
+		}
 	}
 
 	public override bool canBeAnchored {

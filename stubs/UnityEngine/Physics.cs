@@ -232,12 +232,13 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			HashSet<Tuple<Collider, Collider>> nowTouching = new HashSet<Tuple<Collider, Collider>>();
-			foreach (Rigidbody rb in Object.FindObjectsOfType(typeof(Rigidbody)))
+			Rigidbody[] bodies = (Rigidbody[])Object.FindObjectsOfType(typeof(Rigidbody));
+			foreach (Rigidbody rb in bodies)
 			{
 				if (rb.isKinematic || rb.sleeping) continue;
 				rb.velocity += (rb.force / rb.mass + (rb.useGravity ? gravity : Vector3.zero)) * dt;
 				rb.force = Vector3.zero;
-				rb.transform.position += rb.velocity * dt;
+				Move(rb, rb.velocity * dt, bodies);
 				Collider mine = rb.collider;
 				if (mine == null || mine.isTrigger || !mine.enabled) continue;
 				foreach (Collider other in Solids().Where(o => o.gameObject != rb.gameObject && Overlap(mine, o, 0.01f)))
@@ -251,7 +252,7 @@ namespace UnityEngine
 						float up = omax[i] - min[i], down = max[i] - omin[i];
 						if (Math.Min(up, down) < depth) { depth = Math.Min(up, down); normal = Vector3.zero; normal[i] = up < down ? 1 : -1; }
 					}
-					if (depth > 0) rb.transform.position += normal * depth;
+					if (depth > 0) Move(rb, normal * depth, bodies);
 					Vector3 centre = (min + max) / 2, point = other.ClosestPointOnBounds(centre);
 					Vector3 relative = rb.velocity - (other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero);
 					Tuple<Collider, Collider> pair = Tuple.Create(mine, other);
@@ -283,6 +284,15 @@ namespace UnityEngine
 				SendAll(pair.Item2.gameObject, "OnTriggerExit", pair.Item1);
 			}
 			triggering = nowTriggering;
+		}
+
+		/// <summary>Each body moves by its own velocity only: the bodies below this one in the hierarchy keep their place.</summary>
+		static void Move(Rigidbody rb, Vector3 delta, Rigidbody[] bodies)
+		{
+			Rigidbody[] below = bodies.Where(b => b != rb && !b.isKinematic && b.transform.IsChildOf(rb.transform)).ToArray();
+			Vector3[] kept = below.Select(b => b.transform.position).ToArray();
+			rb.transform.position += delta;
+			for (int i = 0; i < below.Length; i++) below[i].transform.position = kept[i];
 		}
 
 		static bool Moves(Collider c) { return c is CharacterController || c.rigidbody != null; }

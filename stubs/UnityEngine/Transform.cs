@@ -58,6 +58,8 @@ namespace UnityEngine
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
+		/// <summary>True for this transform and every one below the given one, at any depth.</summary>
+		public bool IsChildOf(Transform parent) { return this == parent || parentTransform != null && parentTransform.IsChildOf(parent); }
 		public Transform FindChild(string name) { return children.Find(c => c.gameObject.name == name); }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
