@@ -216,6 +216,8 @@ public class AnchorTests : Scene
 	public void GravityControllerKeysSetTheGravity()
 	{
 		Obj("Controller", Vector3.zero, typeof(GravityController)).GetComponent<GravityController>().gravityConstant = 9;
+		EngineHost.FrameTime = 0.01f;
+		Run();
 		Press("u");
 		Assert.Equal(new Vector3(0, 9, 0), Physics.gravity);
 		Press("h");

@@ -121,8 +121,9 @@ public class LevelTests : Scene
 	}
 
 	[Fact]
-	public void WorldOrientationTurnsAndRevertsToTheLatestTurnOrStore()
+	public void WorldOrientationTurnsAndRevertsToTheLatestStore()
 	{
+		GameObject gone = Obj("Gone", Vector3.zero);
 		GameObject block = Obj("Block", new Vector3(0, 0, 5));
 		BarePlayer(Vector3.zero);
 		MainCamera(new Vector3(0, 0, -5));
@@ -130,10 +131,15 @@ public class LevelTests : Scene
 		world.rotate(Vector3.zero, Vector3.right, 90);
 		AssertNear(new Vector3(0, -5, 0), block.transform.position);
 		AssertNear(new Vector3(0, 0, 1), world.WorldBasis.j);
-		block.transform.position = Vector3.one;
 		world.revert();
-		AssertNear(new Vector3(0, -5, 0), block.transform.position);
+		AssertNear(new Vector3(0, 0, 5), block.transform.position);
 		Assert.Equal(Vector3.up, world.WorldBasis.j);
+		Object.Destroy(gone);
+		Run();
+		block.transform.position = Vector3.one;
+		world.store();
+		world.revert();
+		AssertNear(Vector3.one, block.transform.position);
 	}
 
 	[Fact]

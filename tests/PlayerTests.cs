@@ -113,6 +113,7 @@ public class PlayerTests : Scene
 	public void CameraOrbitsZoomsAndSnapsTheHelperInRotationMode()
 	{
 		PlayerController player = Player();
+		AssertNear(new Vector3(0, 3, -2.8f), Camera.main.transform.position);
 		Assert.NotNull(Object.FindObjectOfType(typeof(Crosshair2d)));
 		CameraController orbit = Camera.main.GetComponent<CameraController>();
 		Input.SetAxis("Mouse ScrollWheel", -100);
@@ -170,10 +171,11 @@ public class PlayerTests : Scene
 	{
 		Floor();
 		GameObject boy = Obj("Boy", new Vector3(0, 1, 0), typeof(CharacterController), typeof(PlayerControllerHax));
-		Camera camera = Obj("Camera", Vector3.zero, typeof(Camera), typeof(CameraControllerHax)).camera;
+		Camera camera = MainCamera(Vector3.zero);
 		camera.transform.eulerAngles = new Vector3(0, 30, 0);
-		camera.GetComponent<CameraControllerHax>().target = boy.transform;
+		camera.gameObject.AddComponent<CameraControllerHax>().target = boy.transform;
 		Run();
+		AssertNear(boy.transform.position - camera.transform.forward * 2.8f, camera.transform.position);
 		Press("w");
 		Assert.Equal(30, boy.transform.eulerAngles.y, 1);
 		camera.GetComponent<CameraControllerHax>().fakeWorldRotation(Vector3.up, 90);
@@ -181,9 +183,11 @@ public class PlayerTests : Scene
 		boy.transform.rotation = Quaternion.identity;
 		Press("GravityRotate");
 		GameObject block = Obj("Block", boy.transform.position + new Vector3(0, 0, 5));
+		GameObject lid = Child(block, "Lid");
 		Press("Up");
 		RunFor(1.1f);
 		AssertNear(boy.transform.position + new Vector3(0, -5, 0), block.transform.position, 0.001f);
+		AssertNear(block.transform.position, lid.transform.position, 0.001f);
 	}
 
 	[Fact]
@@ -196,7 +200,9 @@ public class PlayerTests : Scene
 		Run(5);
 		Assert.Equal(10, body.rigidbody.velocity.z, 1);
 		Input.Hold("w", false);
+		EngineHost.FrameTime = 0.04f;
 		Press("space");
+		Run();
 		Assert.True(body.GetComponent<RigidBodyController>().isInRotationMode);
 		Assert.True(body.transform.position.y > 20);
 	}
@@ -208,13 +214,19 @@ public class PlayerTests : Scene
 		GrabityScript grabity = Obj("Grabity", Vector3.zero, typeof(GrabityScript)).GetComponent<GrabityScript>();
 		grabity.player = player.gameObject;
 		grabity.floatyScaleFactor = 2;
+		grabity.gameCamera = MainCamera(Vector3.zero);
+		GameObject hand = Child(player.gameObject, "Hand");
 		GameObject block = Obj("Block", new Vector3(0, 0, 5));
+		GameObject lid = Child(block, "Lid");
 		Press("GravityRotate");
 		Assert.Equal(0, player.gravity);
 		Assert.Equal(2, player.transform.position.y, 3);
 		Press("Up");
 		Assert.Equal(270, block.transform.eulerAngles.z, 1);
+		Assert.Equal(270, lid.transform.eulerAngles.z, 1);
 		AssertNear(new Vector3(0, 0, 5), block.transform.position);
+		AssertNear(Vector3.zero, hand.transform.eulerAngles);
+		AssertNear(Vector3.zero, grabity.gameCamera.transform.eulerAngles);
 		Press("GravityRotate");
 		Assert.Equal(20, player.gravity);
 	}

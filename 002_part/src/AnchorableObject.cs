@@ -26,7 +26,7 @@ public abstract class AnchorableObject : MonoBehaviour {
 	
 	public bool saveVelocityWhenAnchor;
 	
-	void Reset(){ unAnchor();}
+	void Reset(){ if (isAnchored) unAnchor();}
 	
 	// Use this for initialization
 	void Start () {

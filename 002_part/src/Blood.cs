@@ -29,8 +29,9 @@ public class Blood : MonoBehaviour
 
         Debug.Log(other.contacts[0].point);
         
-        // Projects along the drop's own travel direction and hits only the struck collider.
-        Mesh result = DecalCreator.CreateDecalMesh(i_decalType, other.contacts[0].point, rigidbody.velocity.normalized, CollisionArray);
+        // Projects into the struck surface, against the contact normal, since the drop's velocity has
+        // already bounced here; it hits only the struck collider.
+        Mesh result = DecalCreator.CreateDecalMesh(i_decalType, other.contacts[0].point, -other.contacts[0].normal, CollisionArray);
 
          DecalCreator.CreateDynamicDecal(result, other.gameObject, i_decalType, copy); 
     }

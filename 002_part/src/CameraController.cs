@@ -170,7 +170,7 @@ public class CameraController : MonoBehaviour
 		}
 		
 		//logic to bring camera into player's head when too close...
-		if (Vector3.Distance(transform.position, target.transform.position) < 5)
+		if (Vector3.Distance(transform.position, trueTargetPosition) < minDistance)
 		{
 			transform.position = target.transform.position + new Vector3(0,targetHeight,0);
 		}

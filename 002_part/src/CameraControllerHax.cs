@@ -67,7 +67,8 @@ public class CameraControllerHax : MonoBehaviour{
 			target.transform.rotation = rotation;
 		}
 		
-		Vector3 position = Vector3.zero;
+		transform.rotation = Quaternion.Euler(cameraPitch, cameraYaw, cameraRoll);
+		Vector3 position = -(transform.rotation * Vector3.forward);
 		transform.position = target.transform.position + (position * distance);
 	}
 

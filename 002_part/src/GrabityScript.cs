@@ -73,11 +73,11 @@ public class GrabityScript : MonoBehaviour {
 	 * Method to rotate the game's environment objects, rather than the player.
 	 */ 
 	public void rotateWorld(float x,float y, float z){
-		// Each active GameObject except the player turns about its own axes, so the level turns
-		// while the player stays put.
+		// Each active root GameObject except the player and the camera turns about its own axes,
+		// carrying its children along, while the player stays put.
 		GameObject[] environmentObjects = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));  
 		foreach( GameObject o in environmentObjects ){
-			if (o != player && o != this.camera){
+			if (o.transform.parent == null && o != player && o != gameCamera.gameObject){
 				o.transform.Rotate(x,y,z, Space.Self);
 			}
 		}

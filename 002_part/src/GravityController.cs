@@ -9,7 +9,7 @@ public class GravityController : MonoBehaviour {
 		gravityObjects = (Gravity[])GameObject.FindObjectsOfType(typeof(Gravity));
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		if (Input.GetKeyUp(KeyCode.U)){
 			onUpGravitationKey();
 		}

@@ -30,10 +30,9 @@ public class GravityRay : MonoBehaviour
 	private void onAnchoredObject(Transform anchoredObject) {
 		GravityObject go = anchoredObject.GetComponent<GravityObject>();
 
-		// The tag checked is this object's, not the hit object's, so tagging the ray holder
-		// disables anchoring entirely.
+		// Objects tagged nonGravityRayAffected are never anchored by the ray.
 		if(
-			( !gameObject.CompareTag("nonGravityRayAffected") ) && 
+			( !anchoredObject.CompareTag("nonGravityRayAffected") ) && 
 			( go != null )
 		) {
 			Screen.lockCursor = true;

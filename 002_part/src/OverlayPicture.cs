@@ -61,6 +61,7 @@ public class OverlayPicture : MonoBehaviour {
 			setAlpha(alpha);
 			yield return new WaitForEndOfFrame();
 		}
+		setAlpha(alphaStart);
 
 		// Only the end of a fade-out disables the texture; the flags stay true once set.
 		if(fadeType.Equals(Fade.FadingIn)) hasBeenShown = true;

@@ -118,7 +118,7 @@ public class PlayerControllerHax : MonoBehaviour
         GameObject[] gos = (GameObject[])FindObjectsOfType(typeof(GameObject));
         foreach (GameObject go in gos)
         {
-            if(shouldBeRotated(go))
+            if(go.transform.parent == null && shouldBeRotated(go))
                 go.transform.RotateAround(transform.position, axis, angle);
         }
     }
@@ -126,7 +126,7 @@ public class PlayerControllerHax : MonoBehaviour
     public bool shouldBeRotated(GameObject go)
     {
         // Only direct children are skipped. Deeper descendants pass this check.
-        if (gameObject == go || go == camera) return false;
+        if (gameObject == go || go == Camera.main.gameObject) return false;
         for (int i = 0; i < transform.childCount; i++)
             if (go == transform.GetChild(i).gameObject)
                 return false;
@@ -145,7 +145,7 @@ public class PlayerControllerHax : MonoBehaviour
         {
             foreach (GameObject go in (GameObject[])FindObjectsOfType(typeof(GameObject)))
             {
-                if (shouldBeRotated(go))
+                if (go.transform.parent == null && shouldBeRotated(go))
                     go.transform.RotateAround(transform.position, axis, angle * Time.deltaTime / rotationAnimationLength);
             }
             degreesRotated += angle * Time.deltaTime / rotationAnimationLength;

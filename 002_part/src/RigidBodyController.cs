@@ -9,6 +9,7 @@ public class RigidBodyController : MonoBehaviour
 	public float maxVelocityChange = 10.0f;
 	private bool grounded = false;
 	private float lastGravity;
+	private bool spaceReleased;
 
 	void Awake()
 	{
@@ -16,6 +17,12 @@ public class RigidBodyController : MonoBehaviour
 		// below.
 		rigidbody.freezeRotation = true;
 		rigidbody.useGravity = false;
+	}
+
+	void Update()
+	{
+		// A release is kept for the next physics step, which a frame may not have, or have twice.
+		if(Input.GetKeyUp(KeyCode.Space)) spaceReleased = true;
 	}
 
 	void FixedUpdate()
@@ -50,7 +57,8 @@ public class RigidBodyController : MonoBehaviour
 
 		// Entering rotation mode lifts the body by flyingHeight and saves then zeroes gravity;
 		// leaving restores it.
-		if(Input.GetKeyUp(KeyCode.Space)) {
+		if(spaceReleased) {
+			spaceReleased = false;
 			isInRotationMode = !isInRotationMode;
 
 			if(isInRotationMode) {

@@ -6,6 +6,11 @@ namespace UnityEngine
 {
 	public enum Space { World, Self }
 
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
@@ -29,17 +34,20 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Reading the pose of a destroyed transform throws, as in the engine.</summary>
 		public Vector3 position
 		{
-			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			get { CheckAlive(); return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
 			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			get { CheckAlive(); return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
+
+		void CheckAlive() { if (destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed"); }
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
