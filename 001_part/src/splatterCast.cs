@@ -15,7 +15,7 @@ public class splatterCast : MonoBehaviour
 			{
 				// Spawns 2.5 units out along the surface normal so the splash sits above the hit
 				// point, and destroys it after two seconds.
-				UnityEngine.Object.Destroy((UnityEngine.Object) (UnityEngine.Object.Instantiate(splat, hit.point + hit.normal * 2.5f, Quaternion.identity)), 2);
+				Destroy(Instantiate(splat, hit.point + hit.normal * 2.5f, Quaternion.identity), 2);
 			}
 		}
 	}

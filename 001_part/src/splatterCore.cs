@@ -17,20 +17,18 @@ public class splatterCore : MonoBehaviour
 			if (Physics.Raycast(transform.position,randomDir,out hit, 10)) {
 				// The 0.1 lift off the surface keeps the drip from sitting inside it, and its up
 				// axis is aligned to the normal.
-				var currentDrip = (GameObject) UnityEngine.Object.Instantiate(drip, hit.point + hit.normal * 0.1f, Quaternion.FromToRotation(Vector3.up, hit.normal));
+				var currentDrip = (GameObject) Instantiate(drip, hit.point + hit.normal * 0.1f, Quaternion.FromToRotation(Vector3.up, hit.normal));
 				var dripSize = UnityEngine.Random.value;
 				Vector3 dripScale = currentDrip.transform.localScale;
 				// X and z share one random factor, so the drip keeps its proportions; y is left
 				// unchanged.
-				dripScale.x = dripScale.x * dripSize;
-				currentDrip.transform.localScale = dripScale;
-				dripScale = currentDrip.transform.localScale;
-				dripScale.z = dripScale.z * dripSize;
+				dripScale.x *= dripSize;
+				dripScale.z *= dripSize;
 				currentDrip.transform.localScale = dripScale;
 				// The integer upper bound is exclusive, giving 0 to 358 degrees.
-				int randomIndex = UnityEngine.Random.Range(0,359);
-				currentDrip.transform.RotateAround(hit.point, hit.normal, randomIndex);
-				UnityEngine.Object.Destroy((UnityEngine.Object) currentDrip, 5);
+				int randomAngle = UnityEngine.Random.Range(0,359);
+				currentDrip.transform.RotateAround(hit.point, hit.normal, randomAngle);
+				Destroy(currentDrip, 5);
 			}
 		}
 	}

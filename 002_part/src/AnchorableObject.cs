@@ -105,7 +105,7 @@ public abstract class AnchorableObject : MonoBehaviour {
 				particle = AnchorParticleSmall;
 			}
 			
-			makeObjectSparkly((anchoredObject as MonoBehaviour).gameObject);
+			makeObjectSparkly(anchoredObject.gameObject);
 			onAnchor();
 		}
 	}

@@ -29,7 +29,6 @@ public class AnimateMaterial : MonoBehaviour
 	{
 		// The sine is mapped from [-1,1] to [0,1], then scaled to [min,max]. For example, min 0,
 		// max 4, sin 0 gives 2.
-		float newValue = min + (((Mathf.Sin(Time.time*speed)+1)/2)*(max-min));
-		return newValue;
+		return min + (((Mathf.Sin(Time.time*speed)+1)/2)*(max-min));
 	}
 }

@@ -77,9 +77,9 @@ public class CandyTrigger : MonoBehaviour {
     {
         get { return hasBeenShown; }
         set { hasBeenShown = value;
-        ((MeshRenderer)transform.FindChild("Sphere_000").GetComponent<MeshRenderer>()).enabled = !value;
-        ((MeshRenderer)transform.FindChild("Sphere_001").GetComponent<MeshRenderer>()).enabled = !value;
-        ((Light)transform.FindChild("Point light").GetComponent<Light>()).enabled = !value;
+        transform.FindChild("Sphere_000").GetComponent<MeshRenderer>().enabled = !value;
+        transform.FindChild("Sphere_001").GetComponent<MeshRenderer>().enabled = !value;
+        transform.FindChild("Point light").GetComponent<Light>().enabled = !value;
         }
     }
 }

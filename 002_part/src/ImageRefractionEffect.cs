@@ -2,8 +2,6 @@ using UnityEngine;
 
 [ExecuteInEditMode(), AddComponentMenu("Image Effects/Image Refraction")]
 public class ImageRefractionEffect : WeltarexImageEffectBase {
-	public ImageRefractionEffect() : base() {}
-
 	void OnRenderImage (RenderTexture source, RenderTexture destination) {
 		// Also runs in edit mode; draws source through the material into destination.
 		ImageEffects.BlitWithMaterial (material, source, destination);

@@ -14,8 +14,6 @@ public class MeshSubmeshTriangles {
     private List<int> submeshIndexes = new List<int>();
     private List<int[]> triangles = new List<int[]>();
 
-    public MeshSubmeshTriangles() {}
-
     public Mesh Mesh {
         get {
             return mesh;

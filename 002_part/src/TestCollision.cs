@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class TestCollision : MonoBehaviour
 {
-	public TestCollision() : base() {}
-
 	void OnCollisionEnter(Collision collision) {
 		if(collision.collider.gameObject.CompareTag("ragDoll")) {
 			// Logs the root's name, so every ragdoll limb reports its top-level object.
