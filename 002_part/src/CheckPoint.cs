@@ -127,12 +127,12 @@ public class CheckPoint {
         // save doors
         TeethDoorBehaviour[] teeth = (TeethDoorBehaviour[])GameObject.FindObjectsOfType(typeof(TeethDoorBehaviour));
         // Only these two door types are stored; other IDoorState implementations are never reset.
-        foreach (IDoorState teeth1 in teeth) {
-            doorStates[teeth1] = teeth1.IsDoorOpened;
+        foreach (IDoorState door in teeth) {
+            doorStates[door] = door.IsDoorOpened;
         }
         CloseTutorialLevelDoor[] tuto = (CloseTutorialLevelDoor[])GameObject.FindObjectsOfType(typeof(CloseTutorialLevelDoor));
-        foreach (IDoorState tuto1 in tuto) {
-            doorStates[tuto1] = tuto1.IsDoorOpened;
+        foreach (IDoorState door in tuto) {
+            doorStates[door] = door.IsDoorOpened;
         }
 
 
@@ -142,14 +142,14 @@ public class CheckPoint {
             noms[nextCandy] = nextCandy.HasBeenShown;
         }
         TonantzinTrigger[] triggers = (TonantzinTrigger[])GameObject.FindObjectsOfType(typeof(TonantzinTrigger));
-        foreach (TonantzinTrigger tonalli in triggers) {
+        foreach (TonantzinTrigger trigger in triggers) {
             // A trigger whose subtitle is absent or disabled counts as unfinished and is re-armed
             // on restore.
-            if (tonalli.subtitle != null && tonalli.subtitle.enabled) {
-                lines[tonalli] = tonalli.subtitle.isSubtitleFinished();
+            if (trigger.subtitle != null && trigger.subtitle.enabled) {
+                lines[trigger] = trigger.subtitle.isSubtitleFinished();
             }
             else {
-                lines[tonalli] = false;
+                lines[trigger] = false;
             }
         }
     }

@@ -22,12 +22,12 @@ public class DecalHolder : MonoBehaviour {
 	/// Returns a new array each call; the order is the dictionary's, which is not guaranteed.
 	/// </summary>
 	public GameObject[] GetAllExpeditors() {
-		List<GameObject> goL = new List<GameObject>();
+		List<GameObject> expeditors = new List<GameObject>();
 		
 		foreach(GameObject go in _decalType2DecalObject.Values) {
-			goL.Add(go);
+			expeditors.Add(go);
 		}
 
-		return goL.ToArray();
+		return expeditors.ToArray();
 	}
 }

@@ -19,7 +19,7 @@ public class PlayerControllerHax : MonoBehaviour
     public bool InvertYAxis = false;
 
     public float rotationAnimationLength = 1f;
-    private bool rotatinating = false;
+    private bool rotating = false;
 
     void Update()
     {
@@ -56,7 +56,7 @@ public class PlayerControllerHax : MonoBehaviour
             }
         }
 
-        if(isInRotationMode && !rotatinating)
+        if(isInRotationMode && !rotating)
         {
             switch (pollKeys())
             {
@@ -135,7 +135,7 @@ public class PlayerControllerHax : MonoBehaviour
 
     private IEnumerator SlerpyWorldRotate(Vector3 axis, float angle)
     {
-        rotatinating = true;
+        rotating = true;
         // Each frame turns angle*deltaTime/length. For example, 90° over 1 s at 0.02 s frames is
         // 1.8° per frame. With a length of 0 the loop is skipped and the whole angle goes to the
         // final snap.
@@ -155,7 +155,7 @@ public class PlayerControllerHax : MonoBehaviour
         // total exactly angle.
         double degreesRemaining = angle - degreesRotated;
         rotateWorld(axis, (float)degreesRemaining);
-        rotatinating = false;
+        rotating = false;
     }
 
     private static float ClampAngle(float angle, float min, float max)

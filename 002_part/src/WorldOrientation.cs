@@ -9,8 +9,8 @@ public class ObjectOrientation {
 	public Quaternion rotation;
 	public Vector3 position;
 	
-	public ObjectOrientation(Transform tranny) {
-		t = tranny;
+	public ObjectOrientation(Transform transform) {
+		t = transform;
 		rotation = t.rotation;
 		position = t.position;
 	}
